@@ -6,6 +6,8 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Networking;
 
+[assembly: MelonInfo(typeof(HeavyDSong.Core), "HeavyDSong", "1.0.0", null)]
+
 namespace HeavyDSong
 {
     public class Core : MelonMod
