@@ -17,15 +17,13 @@ public class CoreTests
         System.Console.SetOut(log);
     }
 
-    private void Start(params string[] files)
+    private void WriteSongs(params string[] files)
     {
         Directory.CreateDirectory(songDir);
         foreach (string file in files)
         {
             File.WriteAllText(songDir + "/" + file, "");
         }
-
-        core.OnInitializeMelon();
     }
 
     private static AudioSource Source(string clipName) => new AudioSource { clip = new AudioClip { name = clipName } };
@@ -33,9 +31,9 @@ public class CoreTests
     [Fact]
     public void LoadsEachSongTypeAndWarnsOfFileThatFails()
     {
-        Directory.CreateDirectory(songDir);
+        WriteSongs("a.ogg", "b.WAV", "c.Mp3", "notes.txt");
         File.CreateSymbolicLink(songDir + "/bad.mp3", "missing");
-        Start("a.ogg", "b.WAV", "c.Mp3", "notes.txt");
+        core.OnInitializeMelon();
         Assert.Contains("[Warning] Cannot load bad.mp3: ", log.ToString());
         Assert.Contains("Loaded 3 song(s)", log.ToString());
     }
@@ -55,7 +53,8 @@ public class CoreTests
     [Fact]
     public void SwapsOnlyPlayingBeatsToSongFromStartAfterWait()
     {
-        Start("a.ogg");
+        WriteSongs("a.ogg");
+        core.OnInitializeMelon();
         AudioSource beat = Source(Beat);
         AudioSource stopped = Source(Beat);
         AudioSource other = Source("Other");
