@@ -22,22 +22,16 @@ namespace MelonLoader
     {
         public MelonLogger LoggerInstance { get; } = new MelonLogger();
 
-        public virtual void OnInitializeMelon()
-        {
-        }
+        public virtual void OnInitializeMelon() { }
 
-        public virtual void OnUpdate()
-        {
-        }
+        public virtual void OnUpdate() { }
     }
 
     public static class MelonCoroutines
     {
         public static void Start(IEnumerator routine)
         {
-            while (routine.MoveNext())
-            {
-            }
+            while (routine.MoveNext()) { }
         }
     }
 }

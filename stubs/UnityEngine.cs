@@ -42,7 +42,9 @@ namespace UnityEngine
 
     public class AudioSource : Object
     {
-        public AudioClip clip { get; set; }
+        private AudioClip audioClip;
+
+        public AudioClip clip { get => audioClip; set { audioClip = value; isPlaying = false; } }
 
         public bool isPlaying { get; private set; }
 
@@ -97,9 +99,7 @@ namespace UnityEngine.Networking
             return null;
         }
 
-        public void Dispose()
-        {
-        }
+        public void Dispose() { }
     }
 
     public static class DownloadHandlerAudioClip

@@ -21,9 +21,7 @@ public class CoreTests
     {
         Directory.CreateDirectory(songDir);
         foreach (string file in files)
-        {
             File.WriteAllText(songDir + "/" + file, "");
-        }
     }
 
     private static AudioSource Source(string clipName) => new AudioSource { clip = new AudioClip { name = clipName } };
@@ -68,6 +66,7 @@ public class CoreTests
         core.OnUpdate();
         Assert.Equal("a.ogg", beat.clip.name);
         Assert.Equal(0, beat.timeSamples);
+        Assert.True(beat.isPlaying);
         Assert.Equal(Beat, stopped.clip.name);
         Assert.Equal("Other", other.clip.name);
     }
